@@ -10,6 +10,11 @@ public class AudioController : MonoBehaviour
         }
     }
 
+    public enum Musics
+    {
+        Normal = 1,
+    }
+
     public AudioSource music, sound;
     private static AudioController instance;
     public AudioClip[] listAudioClip;

@@ -1,0 +1,295 @@
+// Stand-in for Unity's 2D physics: gravity and velocity for dynamic bodies, push-out from solid
+// colliders along the shallower axis, Enter/Exit messages for touching pairs, and the queries
+// OverlapCircle, Raycast and IsTouchingLayers. Boxes and circles use offset and scale; rotation is
+// ignored.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float gravityScale = 1;
+        public bool isKinematic;
+        public float mass = 1;
+
+        public void AddForce(Vector2 force)
+        {
+            if (!isKinematic)
+            {
+                velocity += force * (Host.FrameTime / mass);
+            }
+        }
+    }
+
+    public abstract class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+
+        public Rigidbody2D attachedRigidbody
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    Rigidbody2D body = t.gameObject.GetComponent<Rigidbody2D>();
+                    if (body != null)
+                    {
+                        return body;
+                    }
+                }
+                return null;
+            }
+        }
+
+        internal Vector2 Center => (Vector2)transform.position + new Vector2(offset.x * transform.lossyScale.x, offset.y * transform.lossyScale.y);
+
+        // Half size of the bounding box.
+        internal abstract Vector2 Extents { get; }
+
+        // Distance from the point to the shape, 0 inside.
+        internal abstract float Distance(Vector2 point);
+
+        internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = new Vector2(1, 1);
+
+        internal override Vector2 Extents => new Vector2(Math.Abs(size.x * transform.lossyScale.x) / 2, Math.Abs(size.y * transform.lossyScale.y) / 2);
+
+        internal override float Distance(Vector2 point)
+        {
+            Vector2 c = Center, e = Extents;
+            float dx = Math.Max(Math.Abs(point.x - c.x) - e.x, 0);
+            float dy = Math.Max(Math.Abs(point.y - c.y) - e.y, 0);
+            return (float)Math.Sqrt(dx * dx + dy * dy);
+        }
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius = 0.5f;
+
+        internal float WorldRadius => radius * Math.Max(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y));
+
+        internal override Vector2 Extents => new Vector2(WorldRadius, WorldRadius);
+
+        internal override float Distance(Vector2 point)
+        {
+            Vector2 d = point - Center;
+            return Math.Max((float)Math.Sqrt(d.x * d.x + d.y * d.y) - WorldRadius, 0);
+        }
+    }
+
+    public class Collision2D
+    {
+        public Collider2D collider { get; internal set; }
+        public GameObject gameObject => collider.gameObject;
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider;
+        public float distance;
+
+        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
+    }
+
+    public static class Physics2D
+    {
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+        const float ContactGap = 0.01f;
+
+        internal class Contact
+        {
+            internal Collider2D a;
+            internal Collider2D b;
+            internal bool trigger;
+        }
+
+        internal static readonly List<Contact> contacts = new List<Contact>();
+
+        static List<Collider2D> LiveColliders()
+        {
+            var list = new List<Collider2D>();
+            foreach (GameObject go in Host.objects)
+            {
+                if (go.activeInHierarchy)
+                {
+                    list.AddRange(go.components.OfType<Collider2D>().Where(c => c.enabled));
+                }
+            }
+            return list;
+        }
+
+        internal static void Step()
+        {
+            float dt = Host.FrameTime;
+            List<Collider2D> colliders = LiveColliders();
+            foreach (GameObject go in Host.objects.ToList())
+            {
+                Rigidbody2D body = go.GetComponent<Rigidbody2D>();
+                if (body == null || body.isKinematic || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                body.velocity += gravity * (body.gravityScale * dt);
+                go.transform.position += (Vector3)(body.velocity * dt);
+                foreach (Collider2D own in colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body))
+                {
+                    foreach (Collider2D other in colliders)
+                    {
+                        if (!other.isTrigger && other.attachedRigidbody != body)
+                        {
+                            PushOut(body, own, other);
+                        }
+                    }
+                }
+            }
+            UpdateContacts(colliders);
+        }
+
+        // Moves the body out of the other box along the axis of least overlap.
+        static void PushOut(Rigidbody2D body, Collider2D own, Collider2D other)
+        {
+            Vector2 a = own.Center, b = other.Center, ea = own.Extents, eb = other.Extents;
+            float overlapX = ea.x + eb.x - Math.Abs(a.x - b.x);
+            float overlapY = ea.y + eb.y - Math.Abs(a.y - b.y);
+            if (overlapX <= 0 || overlapY <= 0)
+            {
+                return;
+            }
+            Transform t = body.transform;
+            if (overlapX < overlapY)
+            {
+                float sign = a.x < b.x ? -1 : 1;
+                t.position += new Vector3(sign * overlapX, 0, 0);
+                if (body.velocity.x * sign < 0)
+                {
+                    body.velocity.x = 0;
+                }
+            }
+            else
+            {
+                float sign = a.y < b.y ? -1 : 1;
+                t.position += new Vector3(0, sign * overlapY, 0);
+                if (body.velocity.y * sign < 0)
+                {
+                    body.velocity.y = 0;
+                }
+            }
+        }
+
+        static bool Touching(Collider2D a, Collider2D b)
+        {
+            if (a is CircleCollider2D circle)
+            {
+                return b.Distance(a.Center) <= circle.WorldRadius + ContactGap;
+            }
+            if (b is CircleCollider2D)
+            {
+                return Touching(b, a);
+            }
+            Vector2 ca = a.Center, cb = b.Center, ea = a.Extents, eb = b.Extents;
+            return Math.Abs(ca.x - cb.x) <= ea.x + eb.x + ContactGap && Math.Abs(ca.y - cb.y) <= ea.y + eb.y + ContactGap;
+        }
+
+        static void UpdateContacts(List<Collider2D> colliders)
+        {
+            var touching = new List<(Collider2D, Collider2D)>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider2D a = colliders[i], b = colliders[j];
+                    Rigidbody2D ba = a.attachedRigidbody, bb = b.attachedRigidbody;
+                    if ((ba != null || bb != null) && ba != bb && Touching(a, b))
+                    {
+                        touching.Add((a, b));
+                    }
+                }
+            }
+            foreach (Contact c in contacts.ToList())
+            {
+                if (!c.a.Live || !c.b.Live || !touching.Contains((c.a, c.b)))
+                {
+                    contacts.Remove(c);
+                    Notify(c, "Exit");
+                }
+            }
+            foreach ((Collider2D a, Collider2D b) in touching)
+            {
+                if (!contacts.Any(c => c.a == a && c.b == b) && a.Live && b.Live)
+                {
+                    var contact = new Contact { a = a, b = b, trigger = a.isTrigger || b.isTrigger };
+                    contacts.Add(contact);
+                    Notify(contact, "Enter");
+                }
+            }
+        }
+
+        static void Notify(Contact c, string phase)
+        {
+            Deliver(c.a, c.b, c.trigger, phase);
+            Deliver(c.b, c.a, c.trigger, phase);
+        }
+
+        static void Deliver(Collider2D to, Collider2D other, bool trigger, string phase)
+        {
+            if (to.destroyed || !to.gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            object argument = trigger ? other : new Collision2D { collider = other };
+            string message = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";
+            foreach (MonoBehaviour b in to.gameObject.components.OfType<MonoBehaviour>().ToList())
+            {
+                if (!b.destroyed && b.enabled)
+                {
+                    Host.Call(b, message, argument);
+                }
+            }
+        }
+
+        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
+        {
+            return LiveColliders().FirstOrDefault(c => (layerMask & 1 << c.gameObject.layer) != 0 && c.Distance(point) <= radius);
+        }
+
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
+        {
+            float length = (float)Math.Sqrt(direction.x * direction.x + direction.y * direction.y);
+            Vector2 step = direction * (1 / length);
+            var best = new RaycastHit2D { distance = float.MaxValue };
+            foreach (Collider2D c in LiveColliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
+            {
+                // March along the ray by the distance to the shape until it is reached.
+                float travelled = 0;
+                while (travelled <= distance)
+                {
+                    float gap = c.Distance(origin + step * travelled);
+                    if (gap <= 1e-4f)
+                    {
+                        if (travelled < best.distance)
+                        {
+                            best = new RaycastHit2D { collider = c, distance = travelled };
+                        }
+                        break;
+                    }
+                    travelled += gap;
+                }
+            }
+            return best.collider == null ? default : best;
+        }
+
+        public static bool IsTouchingLayers(Collider2D collider, int layerMask)
+        {
+            return collider.Live && LiveColliders().Any(c => c != collider && (layerMask & 1 << c.gameObject.layer) != 0 && Touching(collider, c));
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts a scene of the example as the game would meet it, with the given stored prefs.
+public static class Game
+{
+    public static void Start(string scene, params (string key, int value)[] prefs)
+    {
+        Host.Reset();
+        PlayerPrefs.DeleteAll();
+        foreach (var (key, value) in prefs)
+        {
+            PlayerPrefs.SetInt(key, value);
+        }
+        Random.InitState(1);
+        Host.SceneBuilder = Scenes.For;
+        Host.LoadScene(scene);
+        Host.Step();
+    }
+
+    public static GameObject Find(string name) => GameObject.Find(name);
+
+    public static string Text(string name) => Find(name)?.GetComponent<Text>().text;
+
+    public static bool Shown(string name) => Find(name) != null;
+
+    public static void Click(string name)
+    {
+        Assert.True(Host.Click(name), "could not click " + name);
+        Host.Step();
+    }
+
+    public static int Count(string line) => Host.Lines.Count(l => l == line);
+
+    public static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
+}
