@@ -38,3 +38,23 @@ public static class Game
 
     public static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
 }
+
+// The player of a loaded level.
+public static class Player
+{
+    public static PlayerController Control => Object.FindObjectOfType<PlayerController>();
+
+    public static Vector3 Position => Control.transform.position;
+
+    public static void Put(float x, float y)
+    {
+        Control.transform.position = new Vector3(x, y, 0);
+        Control.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+    }
+
+    public static void Hold(string key, float seconds) => Program.Hold(key, seconds);
+
+    public static void Press(string key) => Program.Hold(key, Host.FrameTime);
+
+    public static float VelocityY => Control.GetComponent<Rigidbody2D>().velocity.y;
+}
