@@ -44,7 +44,7 @@ public class PauseManager : MonoBehaviour {
     /// The icon follows the new state.
     /// </summary>
     public void ChangeSound() {
-        mute = PlayerPrefs.GetInt("Mute", 1);
+        mute = PlayerPrefs.GetInt("Mute", 0);
         if (mute == 1) {
             isMute = false;
         } else {
