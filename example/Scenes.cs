@@ -399,8 +399,90 @@ public static class Scenes
         checkpoint.maxY = 2.5f;
     }
 
+    // A boss arena: the level's common part closed by a wall at x 14.5, without Target.
     static void Boss(int number)
     {
         LevelCommon();
+        Wall(14.5f);
+        BossLevelManager drops = Make("BossLevelManager").AddComponent<BossLevelManager>();
+        drops.bullet = BulletItem(Host.Prefab(Make("BulletItem")));
+        drops.bullet.AddComponent<Rigidbody2D>();
+        drops.listPoint = new[] { Make("Drop1", null, 2, 6).transform, Make("Drop2", null, 5, 6).transform, Make("Drop3", null, 8, 6).transform };
+        GameObject coinBox = Hidden(Picture("CoinBox", null, 10, 4));
+        GameObject coin = Coin(Host.Prefab(Make("Coin")));
+        GameObject boss = Make("Boss" + number, null, 12, 1.5f);
+        boss.AddComponent<Animator>();
+        boss.AddComponent<SpriteRenderer>();
+        Box(boss, 2, 2, false);
+        if (number == 1)
+        {
+            Boss1 boss1 = boss.AddComponent<Boss1>();
+            boss1.listPoint = new[] { Point(10), Point(12), Point(11) };
+            boss1.listPoint2 = new[] { Point(12), Point(6) };
+            boss1.enemy1 = Enemy<MushroomController>(false);
+            boss1.enemy2 = Enemy<BuleMushroomMonster>(true);
+            boss1.listEnemys = new[] { Hidden(Make("Held1", boss.transform)), Hidden(Make("Held2", boss.transform)) };
+            boss1.coinBox = coinBox;
+            boss1.coinItem = coin;
+        }
+        else if (number == 2)
+        {
+            Boss2 boss2 = boss.AddComponent<Boss2>();
+            boss2.coinBox = coinBox;
+            boss2.coinItem = coin;
+            Boss2Control control = Make("Boss2Control").AddComponent<Boss2Control>();
+            control.boss = boss;
+            control.beeHome1 = BeeHome("BeeHome1");
+            control.beeHome2 = BeeHome("BeeHome2");
+        }
+        else
+        {
+            boss.AddComponent<Rigidbody2D>().gravityScale = 3;
+            Boss3 boss3 = boss.AddComponent<Boss3>();
+            boss3.enemy = Enemy<BuleMushroomMonster>(true);
+            boss3.coinBox = coinBox;
+            boss3.coinItem = coin;
+        }
+    }
+
+    static Transform Point(float x) => Make("BossPoint", null, x, 1.5f).transform;
+
+    static GameObject Enemy<T>(bool body) where T : MonoBehaviour
+    {
+        GameObject enemy = Host.Prefab(Make(typeof(T).Name));
+        enemy.AddComponent<Animator>();
+        enemy.AddComponent<CircleCollider2D>();
+        if (body)
+        {
+            enemy.AddComponent<Rigidbody2D>();
+        }
+        T script = enemy.AddComponent<T>();
+        typeof(T).GetField("minX").SetValue(script, -5f);
+        typeof(T).GetField("maxX").SetValue(script, 13f);
+        if (script is MushroomController mushroom)
+        {
+            mushroom.whatisGround = 1 << GroundLayer;
+            mushroom.playerLayer = 1 << PlayerLayer;
+        }
+        return enemy;
+    }
+
+    // A bee home that Boss2Control drops; it bursts into bees when it lands on the "wall" floor.
+    static GameObject BeeHome(string name)
+    {
+        GameObject home = Hidden(Make(name, null, 0, 14.5f));
+        Box(home, 1, 1, false);
+        home.AddComponent<Rigidbody2D>();
+        home.AddComponent<SpriteRenderer>();
+        BeeHomeControl control = home.AddComponent<BeeHomeControl>();
+        control.isInBoss = true;
+        control.beeMonster = Host.Prefab(Make("Bee"));
+        Box(control.beeMonster, 0.8f, 0.8f, true);
+        control.beeMonster.AddComponent<BeeMonsterControl>().playerLayer = 1 << PlayerLayer;
+        foreach (GameObject ground in Host.ActiveObjects.Where(o => o.name == "Ground"))
+        {
+            ground.tag = "wall";
+        }
+        return home;
     }
 }

@@ -1,0 +1,96 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BossTests
+{
+    static void StartBoss(int number)
+    {
+        Game.Start("LevelBoss" + number, ("CurrentLevel", -number), ("Bullet", 90), ("Coin", 0));
+        Host.Run(0.5f);
+    }
+
+    // Fires from the start, facing right, until the boss falls (bees and leaps may take some shots).
+    static void ShootUntilBeaten(int number)
+    {
+        for (int i = 0; i < 80 && PlayerPrefs.GetInt("Boss" + number) == 0; i++)
+        {
+            Player.Put(0, 0.5f);
+            Player.Control.Fire();
+            Host.Run(0.6f);
+        }
+        Host.Run(1);
+    }
+
+    static void AssertRewarded(int number)
+    {
+        Assert.Equal(1, PlayerPrefs.GetInt("Boss" + number));
+        Host.Run(7);
+        Assert.Equal("COMPLETED", Game.Text("WinLevel"));
+        Assert.True(PlayerPrefs.GetInt("Coin") >= 100);
+        Assert.True(PlayerPrefs.GetInt("EnemyKilled") >= 1);
+        Assert.True(Game.Shown("Replay") && Game.Shown("Map") && !Game.Shown("Next"));
+    }
+
+    [Fact]
+    public void Boss1WalksItsPathDropsEnemiesAndFallsToBullets()
+    {
+        StartBoss(1);
+        Transform boss = Game.Find("Boss1").transform;
+        float minX = boss.position.x;
+        for (int i = 0; i < 500; i++)
+        {
+            Host.Step();
+            minX = System.Math.Min(minX, boss.position.x);
+        }
+        Assert.Equal(6, minX, 0);
+        Assert.Contains(Host.ActiveObjects, o => o.name.EndsWith("(Clone)") && o.name.Contains("Mushroom"));
+        ShootUntilBeaten(1);
+        AssertRewarded(1);
+    }
+
+    [Fact]
+    public void Boss2AttacksWithBeeHomesAndFallsToBullets()
+    {
+        StartBoss(2);
+        Host.Run(4);
+        Assert.True(Game.Shown("BeeHome1") && Game.Shown("BeeHome2"));
+        Assert.True(Game.Find("Boss2").GetComponent<Animator>().GetBool("isAttack"));
+        Host.Run(3);
+        Assert.Contains(Host.ActiveObjects, o => o.name == "Bee(Clone)");
+        ShootUntilBeaten(2);
+        AssertRewarded(2);
+    }
+
+    [Fact]
+    public void Boss3RollsTurnsAtWallsAndFallsToBullets()
+    {
+        StartBoss(3);
+        float x = Game.Find("Boss3").transform.position.x;
+        Host.Run(1);
+        Assert.True(Game.Find("Boss3").transform.position.x < x - 2);
+        ShootUntilBeaten(3);
+        AssertRewarded(3);
+    }
+
+    [Fact]
+    public void BossLevelDropsBulletsEveryFiveSeconds()
+    {
+        StartBoss(2);
+        Host.Run(4.6f);
+        GameObject drop = Host.ActiveObjects.Single(o => o.name == "BulletItem(Clone)");
+        Host.Run(4);
+        Assert.False(drop);
+    }
+
+    [Fact]
+    public void BeatenBossShowsUnlockedOnTheMap()
+    {
+        StartBoss(1);
+        Object.FindObjectOfType<Boss1>().Die();
+        Host.Run(3);
+        Game.Click("Map");
+        Host.Run(1.1f);
+        Assert.True(Game.Shown("Boss1 unlocked"));
+    }
+}
