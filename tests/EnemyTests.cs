@@ -198,4 +198,164 @@ public class EnemyTests
         Assert.Equal(3, Game.Get<GameController>().Blood);
         AssertKilled(enemy);
     }
+
+    static float X(GameObject go) => go.transform.position.x;
+    static float Y(GameObject go) => go.transform.position.y;
+
+    [Fact]
+    public void WalkersPatrolTheirRangeAndTurn()
+    {
+        StartLevel();
+        GameObject mushroom = Spawn("Mushroom", 10, 0.5f), mud = Spawn("Mud", 10, 3), bat = Spawn("Bat", 10, 6);
+        GameObject frog = Spawn("Frog", 4, 0.5f);
+        float minX = 10, maxX = 10, frogX = X(frog), batTop = 6;
+        Host.Run(0.5f);
+        Assert.Equal(9, X(mushroom), 0);
+        for (int i = 0; i < 250; i++)
+        {
+            Host.Step();
+            (minX, maxX) = (Math.Min(minX, X(mushroom)), Math.Max(maxX, X(mushroom)));
+            batTop = Math.Max(batTop, Y(bat));
+            Assert.InRange(X(mud), 7.9f, 12.1f);
+            Assert.InRange(X(bat), 7.9f, 12.1f);
+        }
+        Assert.Equal(8, minX, 0);
+        Assert.Equal(12, maxX, 0);
+        Assert.Equal(6.5f, batTop, 1);
+        Assert.True(X(frog) < frogX - 0.3f);
+    }
+
+    [Fact]
+    public void BeesChaseThePlayerAndTheirHomeSendsOneEveryFourSeconds()
+    {
+        StartLevel();
+        GameObject home = Spawn("BeeHome", 3, 3);
+        Host.Run(0.1f);
+        Assert.Single(Host.ActiveObjects, o => o.name == "Bee(Clone)");
+        Host.Run(4);
+        GameObject[] bees = Host.ActiveObjects.Where(o => o.name == "Bee(Clone)").ToArray();
+        Assert.Equal(2, bees.Length);
+        Assert.True(X(bees[0]) < 3);
+        Player.Put(20, 0.5f);
+        Host.Run(4.1f);
+        Assert.Equal(2, Host.ActiveObjects.Count(o => o.name == "Bee(Clone)"));
+    }
+
+    [Fact]
+    public void MonkeyThrowsBananasAndChickenFiresWhenThePlayerIsAhead()
+    {
+        StartLevel();
+        GameObject monkey = Spawn("Monkey", 5, 1);
+        Host.Run(0.1f);
+        Assert.Equal(0, monkey.transform.rotation.y);
+        Host.Run(1.6f);
+        Assert.Equal(2, Host.ActiveObjects.Count(o => o.name == "Banana(Clone)"));
+        Host.Run(4);
+        Assert.True(Game.Get<GameController>().Blood < 3);
+
+        StartLevel();
+        Player.Put(-3, 0.5f);
+        GameObject chicken = Spawn("Chicken", 3, 0.5f);
+        Host.Run(1);
+        GameObject shot = Host.ActiveObjects.First(o => o.name == "ChickenBullet(Clone)");
+        Assert.True(X(shot) < 3);
+        Host.Run(1);
+        Assert.Equal(2, Game.Get<GameController>().Blood);
+        Assert.False(shot);
+    }
+
+    [Fact]
+    public void ClimbersGoUpAndDownWithPausesAndSpiderDrawsItsThread()
+    {
+        StartLevel();
+        GameObject tree = Spawn("Tree", 10, 1), spider = Spawn("Spider", 14, 1), ball = Spawn("Ball", 18, 1);
+        var ramie = new GameObject("Ramie").AddComponent<RamieController>();
+        ramie.transform.position = new Vector3(22, 1, 0);
+        (ramie.minY, ramie.maxY) = (1, 2);
+        Host.Run(1);
+        Assert.Equal(1.7f, Y(tree), 1);
+        Assert.Equal(1.3f, Y(spider), 1);
+        var line = spider.transform.GetChild(1).GetComponent<LineRenderer>();
+        Assert.Equal(new Vector3(14, 6, 0), line.GetPosition(0));
+        Assert.Equal(new Vector3(14, 1.5f, 0), line.GetPosition(1));
+        Assert.InRange(ball.transform.localScale.x, 0.7f, 1f);
+        Assert.Equal(1.5f, Y(ramie.gameObject), 1);
+        Host.Run(2.1f);
+        Assert.InRange(Y(ramie.gameObject), 1.85f, 2.01f);
+        Host.Run(1.5f);
+        Assert.True(Y(ramie.gameObject) < 1.9f);
+    }
+
+    [Fact]
+    public void RollerRushesAtThePlayerAndTurnsAtWalls()
+    {
+        StartLevel();
+        GameObject roll = Spawn("Roll", 13, 0.5f);
+        Player.Put(10, 0.5f);
+        Host.Run(0.3f);
+        Assert.True(roll.GetComponent<RollEnemyControl>().isSpecial || roll.GetComponent<RollEnemyControl>().isStartSpecial);
+        Host.Run(0.3f);
+        Assert.True(X(roll) < 12);
+        roll.transform.position = new Vector3(-4, 0.5f, 0);
+        Host.Run(1);
+        Assert.Equal(1, roll.transform.rotation.y, 3);
+        Assert.True(X(roll) > -5);
+    }
+
+    [Fact]
+    public void FlowerFacesThePlayerAndAmazingMonsterRunsInWhenTriggered()
+    {
+        StartLevel();
+        GameObject flower = Spawn("Flower", 5, 0.5f);
+        Host.Step();
+        Assert.Equal(0, flower.transform.rotation.y);
+        Player.Put(8, 0.5f);
+        Host.Step();
+        Assert.Equal(1, flower.transform.rotation.y, 3);
+
+        var amazing = new GameObject("Amazing");
+        amazing.AddComponent<BoxCollider2D>().isTrigger = true;
+        amazing.AddComponent<AmazingMonster>();
+        amazing.transform.position = new Vector3(30, 4, 0);
+        amazing.SetActive(false);
+        var area = new GameObject("AmazingArea");
+        area.AddComponent<BoxCollider2D>().size = new Vector2(1, 4);
+        area.GetComponent<BoxCollider2D>().isTrigger = true;
+        area.AddComponent<ActiveAmazingMonster>().amazingMonster = amazing;
+        area.transform.position = new Vector3(12, 1, 0);
+        Player.Put(12, 0.5f);
+        Host.Run(0.2f);
+        Assert.True(amazing.activeInHierarchy);
+        Assert.True(X(amazing) < 29);
+    }
+
+    [Fact]
+    public void SawAndAxeHurtUnlessUndying()
+    {
+        StartLevel();
+        var saw = new GameObject("Saw");
+        saw.AddComponent<CircleCollider2D>().isTrigger = true;
+        saw.AddComponent<SawController>();
+        saw.transform.position = new Vector3(3, 0.5f, 0);
+        Host.Run(0.1f);
+        Assert.NotEqual(0, saw.transform.rotation.z);
+        Player.Put(3, 0.5f);
+        Host.Run(0.1f);
+        Assert.Equal(2, Game.Get<GameController>().Blood);
+
+        StartLevel();
+        var axe = new GameObject("Axe");
+        axe.AddComponent<BoxCollider2D>().isTrigger = true;
+        AxeController control = axe.AddComponent<AxeController>();
+        control.fixedPoint = new GameObject("Pivot").transform;
+        control.fixedPoint.position = new Vector3(4, 4, 0);
+        control.posLine = control.fixedPoint.gameObject;
+        axe.transform.position = new Vector3(3, 0.5f + 0.0f, 0);
+        Host.Step();
+        Assert.Equal(-Vector3.Angle(new Vector3(-1, -3.5f, 0), -Vector3.up), axe.transform.eulerAngles.z - 360, 1);
+        Player.Control.HasItem("ItemUnDying");
+        Player.Put(3, 0.5f);
+        Host.Run(0.1f);
+        Assert.Equal(3, Game.Get<GameController>().Blood);
+    }
 }
