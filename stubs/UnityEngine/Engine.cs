@@ -77,9 +77,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out int v) ? v : defaultValue;
         public static void SetInt(string key, int value) => values[key] = value;
         public static void DeleteAll() => values.Clear();
-        public static void Save()
-        {
-        }
     }
 
     public static class Debug

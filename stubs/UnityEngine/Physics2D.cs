@@ -13,13 +13,13 @@ namespace UnityEngine
         public Vector2 velocity;
         public float gravityScale = 1;
         public bool isKinematic;
-        public float mass = 1;
 
+        // Mass is 1: the force acts for one 0.02 s step.
         public void AddForce(Vector2 force)
         {
             if (!isKinematic)
             {
-                velocity += force * (Host.FrameTime / mass);
+                velocity += force * Host.FrameTime;
             }
         }
     }
