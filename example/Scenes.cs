@@ -185,12 +185,12 @@ public static class Scenes
 
     static void Level()
     {
-        LevelCommon();
+        LevelCommon(true);
         Checkpoint("Target", 38);
     }
 
-    // The part that every level and boss level shares.
-    static GameController LevelCommon()
+    // The part that every level and boss level shares; only numbered levels have a next level.
+    static void LevelCommon(bool hasNext)
     {
         Common();
         GameController game = Make("GameController", null, 17, -6).AddComponent<GameController>();
@@ -256,7 +256,7 @@ public static class Scenes
         game.star2 = Hidden(Picture("WinStar2", game.winGameMenu.transform));
         game.star3 = Hidden(Picture("WinStar3", game.winGameMenu.transform));
         game.buttonsWin = Make("WinButtons", game.winGameMenu.transform);
-        if (SceneIsLevel)
+        if (hasNext)
         {
             Button("Next", game.buttonsWin.transform, game.NextLevel);
         }
@@ -315,10 +315,7 @@ public static class Scenes
         GameObject undying = Make("ItemUnDying", null, 34, 1);
         Box(undying, 0.5f, 0.5f, true);
         undying.AddComponent<ItemBootController>();
-        return game;
     }
-
-    static bool SceneIsLevel => !Host.SceneName.ToLowerInvariant().StartsWith("levelboss");
 
     static void Ground(string name, float x, float width)
     {
@@ -402,7 +399,7 @@ public static class Scenes
     // A boss arena: the level's common part closed by a wall at x 14.5, without Target.
     static void Boss(int number)
     {
-        LevelCommon();
+        LevelCommon(false);
         Wall(14.5f);
         BossLevelManager drops = Make("BossLevelManager").AddComponent<BossLevelManager>();
         drops.bullet = BulletItem(Host.Prefab(Make("BulletItem")));
