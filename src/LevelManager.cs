@@ -273,7 +273,7 @@ public class LevelManager : MonoBehaviour {
             levelName.text = "Boss";
             boxPrice.SetActive(true);
             // CancelLoadLevel hides both price boxes again.
-            if (PlayerPrefs.GetInt("LevelBoss1") == 1) {
+            if (PlayerPrefs.GetInt("Boss1") == 1) {
                 boxPriceUnlock.SetActive(true);
             }
             StartCoroutine(ScaleObject(playMenu));
@@ -289,7 +289,7 @@ public class LevelManager : MonoBehaviour {
             boxPrice.SetActive(true);
             // Swaps in the second boss's box sprite. Boss 3 does the same with index 2.
             boxPrice.GetComponent<Image>().sprite = boxImage[1].GetComponent<Image>().sprite;
-            if (PlayerPrefs.GetInt("LevelBoss2") == 1) {
+            if (PlayerPrefs.GetInt("Boss2") == 1) {
                 boxPriceUnlock.SetActive(true);
                 boxPriceUnlock.GetComponent<Image>().sprite = boxImageUnlocked[1].GetComponent<Image>().sprite;
             }
@@ -305,7 +305,7 @@ public class LevelManager : MonoBehaviour {
             levelName.text = "Boss";
             boxPrice.SetActive(true);
             boxPrice.GetComponent<Image>().sprite = boxImage[2].GetComponent<Image>().sprite;
-            if (PlayerPrefs.GetInt("LevelBoss3") == 1) {
+            if (PlayerPrefs.GetInt("Boss3") == 1) {
                 boxPriceUnlock.SetActive(true);
                 boxPriceUnlock.GetComponent<Image>().sprite = boxImageUnlocked[2].GetComponent<Image>().sprite;
             }

@@ -76,6 +76,14 @@ public class MenuTests
         Assert.Equal(-2, PlayerPrefs.GetInt("CurrentLevel"));
         Host.Run(1.1f);
         Assert.Equal("LevelBoss2", Host.SceneName);
+
+        // The play menu shows the open box only for a boss that has been beaten.
+        Game.Start("LevelManager", ("Level15", 1), ("StarLevel15", 2), ("Boss1", 1), ("Level45", 1), ("StarLevel45", 3));
+        Game.Click("Boss1");
+        Assert.True(Game.Shown("PlayMenu") && Game.Shown("BoxPrice") && Game.Shown("BoxPriceUnlock"));
+        Game.Click("Cancel");
+        Game.Click("Boss3");
+        Assert.True(Game.Shown("BoxPrice") && !Game.Shown("BoxPriceUnlock"));
     }
 
     [Fact]
