@@ -407,7 +407,7 @@ public static class Scenes
         drops.listPoint = new[] { Make("Drop1", null, 2, 6).transform, Make("Drop2", null, 5, 6).transform, Make("Drop3", null, 8, 6).transform };
         GameObject coinBox = Hidden(Picture("CoinBox", null, 10, 4));
         GameObject coin = Coin(Host.Prefab(Make("Coin")));
-        GameObject boss = Make("Boss" + number, null, 12, 1.5f);
+        GameObject boss = Make("Boss" + number, null, 12, 1);
         boss.AddComponent<Animator>();
         boss.AddComponent<SpriteRenderer>();
         Box(boss, 2, 2, false);
@@ -442,7 +442,7 @@ public static class Scenes
         }
     }
 
-    static Transform Point(float x) => Make("BossPoint", null, x, 1.5f).transform;
+    static Transform Point(float x) => Make("BossPoint", null, x, 1).transform;
 
     static GameObject Enemy<T>(bool body) where T : MonoBehaviour
     {

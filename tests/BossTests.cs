@@ -50,6 +50,19 @@ public class BossTests
     }
 
     [Fact]
+    public void EnemiesDroppedByBoss1StayOnTheFloor()
+    {
+        StartBoss(1);
+        Player.Put(-6.5f, 11.5f);
+        for (int i = 0; i < 1500; i++)
+        {
+            Host.Step();
+            Assert.All(Host.ActiveObjects.Where(o => o.name.Contains("Mushroom")), o => Assert.True(o.transform.position.y >= 0.4f, o.name + " at " + o.transform.position));
+        }
+        Assert.Contains(Host.ActiveObjects, o => o.name.EndsWith("(Clone)") && o.name.Contains("Mushroom"));
+    }
+
+    [Fact]
     public void Boss2AttacksWithBeeHomesAndFallsToBullets()
     {
         StartBoss(2);

@@ -226,6 +226,29 @@ public class EnemyTests
     }
 
     [Fact]
+    public void FrogHopsToBothEndsOfItsRangeAndTurnsAtEach()
+    {
+        StartLevel();
+        GameObject frog = Spawn("Frog", 10, 0.5f);
+        var control = frog.GetComponent<FrogMonsterController>();
+        (control.minX, control.maxX) = (9, 11);
+        float scale = frog.transform.localScale.x;
+        var turnedAt = new System.Collections.Generic.List<float>();
+        for (int i = 0; i < 1000; i++)
+        {
+            Host.Step();
+            if (frog.transform.localScale.x != scale)
+            {
+                scale = frog.transform.localScale.x;
+                turnedAt.Add(X(frog));
+            }
+        }
+        Assert.Equal(2, turnedAt.Count);
+        Assert.Equal(9, turnedAt[0], 2);
+        Assert.Equal(11, turnedAt[1], 2);
+    }
+
+    [Fact]
     public void BeesChaseThePlayerAndTheirHomeSendsOneEveryFourSeconds()
     {
         StartLevel();
@@ -262,6 +285,16 @@ public class EnemyTests
         Host.Run(1);
         Assert.Equal(2, Game.Get<GameController>().Blood);
         Assert.False(shot);
+    }
+
+    [Fact]
+    public void ABananaThatReachesAStandingPlayerCostsOneHeartAndIsGone()
+    {
+        StartLevel();
+        Spawn("Monkey", -3, 1);
+        Host.Run(1.2f);
+        Assert.Equal(2, Game.Get<GameController>().Blood);
+        Assert.DoesNotContain(Host.ActiveObjects, o => o.name == "Banana(Clone)");
     }
 
     [Fact]

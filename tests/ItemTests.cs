@@ -94,6 +94,20 @@ public class ItemTests
     }
 
     [Fact]
+    public void UndyingMadeSolidByABulletIsStillTakenByWalkingIntoIt()
+    {
+        StartLevel();
+        Player.Put(31, 0.5f);
+        Host.Step();
+        Player.Control.Fire();
+        Host.Run(0.5f);
+        Assert.False(Game.Find("ItemUnDying").GetComponent<BoxCollider2D>().isTrigger);
+        Player.Hold("RightArrow", 1);
+        Assert.True(Player.Control.IsUnDying);
+        Assert.Contains("log: Undying", Host.Lines);
+    }
+
+    [Fact]
     public void UndyingBlinksForEightSecondsAndKillsWhatItTouches()
     {
         StartLevel();

@@ -92,6 +92,30 @@ public class LevelFlowTests
     }
 
     [Fact]
+    public void AMushroomKnocksAStandingPlayerBackALittleAndThreeTouchesAfterTheCheckpointBringContinue()
+    {
+        StartLevel();
+        Player.Put(19, 0.5f);
+        Host.Run(0.5f);
+        for (int hearts = 2; hearts >= 0; hearts--)
+        {
+            Player.Put(26.5f, 0.5f);
+            while (Controller.Blood > hearts)
+            {
+                Host.Step();
+            }
+            float hurtAt = Player.Position.x;
+            Host.Run(1.5f);
+            if (hearts > 0)
+            {
+                Assert.InRange(Player.Position.x, hurtAt - 4, hurtAt);
+                Assert.Equal(0.5f, Player.Position.y, 1);
+            }
+        }
+        Assert.True(Game.Shown("ContinueMenu"));
+    }
+
+    [Fact]
     public void ContinueWithAHundredCoinsRespawnsAtTheCheckpoint()
     {
         StartLevel(1, ("Coin", 150));

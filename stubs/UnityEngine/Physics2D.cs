@@ -1,7 +1,8 @@
 // Stand-in for Unity's 2D physics: gravity and velocity for dynamic bodies, push-out from solid
-// colliders along the shallower axis, Enter/Exit messages for touching pairs, and the queries
-// OverlapCircle, Raycast and IsTouchingLayers. Boxes and circles use offset and scale; rotation is
-// ignored.
+// colliders (two boxes along the shallower axis, a circle from the nearest point of the other shape),
+// friction 0.4 for a body resting on a solid collider, Enter/Exit messages for touching pairs, and the
+// queries OverlapCircle, Raycast and IsTouchingLayers. Boxes and circles use offset and scale; rotation
+// is ignored.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,8 +51,11 @@ namespace UnityEngine
         // Half size of the bounding box.
         internal abstract Vector2 Extents { get; }
 
+        // The point of the shape nearest to the given point, the point itself inside.
+        internal abstract Vector2 ClosestPoint(Vector2 point);
+
         // Distance from the point to the shape, 0 inside.
-        internal abstract float Distance(Vector2 point);
+        internal float Distance(Vector2 point) => Physics2D.Length(point - ClosestPoint(point));
 
         internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
     }
@@ -62,12 +66,10 @@ namespace UnityEngine
 
         internal override Vector2 Extents => new Vector2(Math.Abs(size.x * transform.lossyScale.x) / 2, Math.Abs(size.y * transform.lossyScale.y) / 2);
 
-        internal override float Distance(Vector2 point)
+        internal override Vector2 ClosestPoint(Vector2 point)
         {
             Vector2 c = Center, e = Extents;
-            float dx = Math.Max(Math.Abs(point.x - c.x) - e.x, 0);
-            float dy = Math.Max(Math.Abs(point.y - c.y) - e.y, 0);
-            return (float)Math.Sqrt(dx * dx + dy * dy);
+            return new Vector2(Math.Clamp(point.x, c.x - e.x, c.x + e.x), Math.Clamp(point.y, c.y - e.y, c.y + e.y));
         }
     }
 
@@ -79,10 +81,11 @@ namespace UnityEngine
 
         internal override Vector2 Extents => new Vector2(WorldRadius, WorldRadius);
 
-        internal override float Distance(Vector2 point)
+        internal override Vector2 ClosestPoint(Vector2 point)
         {
             Vector2 d = point - Center;
-            return Math.Max((float)Math.Sqrt(d.x * d.x + d.y * d.y) - WorldRadius, 0);
+            float length = Physics2D.Length(d);
+            return length <= WorldRadius ? point : Center + d * (WorldRadius / length);
         }
     }
 
@@ -104,6 +107,7 @@ namespace UnityEngine
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
         const float ContactGap = 0.01f;
+        const float Friction = 0.4f;
 
         internal class Contact
         {
@@ -131,6 +135,9 @@ namespace UnityEngine
         {
             float dt = Host.FrameTime;
             List<Collider2D> colliders = LiveColliders();
+            var pushed = new List<(Collider2D, Collider2D)>();
+            // Colliders that physics does not move come last, so that no other body can push a body into them.
+            List<Collider2D> solids = colliders.Where(c => !c.isTrigger).OrderBy(c => c.attachedRigidbody == null || c.attachedRigidbody.isKinematic).ToList();
             foreach (GameObject go in Host.objects.ToList())
             {
                 Rigidbody2D body = go.GetComponent<Rigidbody2D>();
@@ -139,50 +146,91 @@ namespace UnityEngine
                     continue;
                 }
                 body.velocity += gravity * (body.gravityScale * dt);
+                Vector2 start = go.transform.position;
                 go.transform.position += (Vector3)(body.velocity * dt);
-                foreach (Collider2D own in colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body))
+                bool resting = false;
+                foreach (Collider2D own in solids.Where(c => c.attachedRigidbody == body))
                 {
-                    foreach (Collider2D other in colliders)
+                    foreach (Collider2D other in solids)
                     {
-                        if (!other.isTrigger && other.attachedRigidbody != body)
+                        if (other.attachedRigidbody != body && PushOut(body, own, other, start, out bool up))
                         {
-                            PushOut(body, own, other);
+                            pushed.Add((own, other));
+                            resting |= up;
                         }
                     }
                 }
+                if (resting)
+                {
+                    float slow = Friction * Length(gravity) * body.gravityScale * dt;
+                    body.velocity.x = Math.Sign(body.velocity.x) * Math.Max(Math.Abs(body.velocity.x) - slow, 0);
+                }
             }
-            UpdateContacts(colliders);
+            UpdateContacts(colliders, pushed);
         }
 
-        // Moves the body out of the other box along the axis of least overlap.
-        static void PushOut(Rigidbody2D body, Collider2D own, Collider2D other)
+        internal static float Length(Vector2 v) => (float)Math.Sqrt(v.x * v.x + v.y * v.y);
+
+        // The shortest move of own out of other: from the nearest point of the other shape when a
+        // circle is involved and its centre lies outside, else along the shallower axis of the boxes,
+        // back to the side own came from (back: from where it is now to where the step started).
+        static Vector2 Separation(Collider2D own, Collider2D other, Vector2 back)
         {
+            CircleCollider2D circle = own as CircleCollider2D ?? other as CircleCollider2D;
+            if (circle != null)
+            {
+                Collider2D shape = circle == own ? other : own;
+                Vector2 d = circle.Center - shape.ClosestPoint(circle.Center);
+                float length = Length(d);
+                if (length >= circle.WorldRadius)
+                {
+                    return Vector2.zero;
+                }
+                if (length > 0)
+                {
+                    return d * ((circle.WorldRadius - length) / length * (circle == own ? 1 : -1));
+                }
+            }
             Vector2 a = own.Center, b = other.Center, ea = own.Extents, eb = other.Extents;
             float overlapX = ea.x + eb.x - Math.Abs(a.x - b.x);
             float overlapY = ea.y + eb.y - Math.Abs(a.y - b.y);
             if (overlapX <= 0 || overlapY <= 0)
             {
-                return;
+                return Vector2.zero;
             }
-            Transform t = body.transform;
+            Vector2 was = a + back;
             if (overlapX < overlapY)
             {
-                float sign = a.x < b.x ? -1 : 1;
-                t.position += new Vector3(sign * overlapX, 0, 0);
-                if (body.velocity.x * sign < 0)
-                {
-                    body.velocity.x = 0;
-                }
+                return new Vector2(Before(was.x, a.x, b.x) ? b.x - eb.x - ea.x - a.x : b.x + eb.x + ea.x - a.x, 0);
             }
-            else
+            return new Vector2(0, Before(was.y, a.y, b.y) ? b.y - eb.y - ea.y - a.y : b.y + eb.y + ea.y - a.y);
+        }
+
+        // Whether own belongs on the lower side of other on an axis: where it came from, or where it
+        // is heading if it started level with the other's centre.
+        static bool Before(float was, float now, float other)
+        {
+            return was != other ? was < other : now < other;
+        }
+
+        // Moves the body out of the other collider and stops its velocity into it; up tells whether
+        // the other collider holds the body from below.
+        static bool PushOut(Rigidbody2D body, Collider2D own, Collider2D other, Vector2 start, out bool up)
+        {
+            Vector2 push = Separation(own, other, start - (Vector2)body.transform.position);
+            up = push.y > 0;
+            if (push == Vector2.zero)
             {
-                float sign = a.y < b.y ? -1 : 1;
-                t.position += new Vector3(0, sign * overlapY, 0);
-                if (body.velocity.y * sign < 0)
-                {
-                    body.velocity.y = 0;
-                }
+                return false;
             }
+            body.transform.position += (Vector3)push;
+            Vector2 normal = push * (1 / Length(push));
+            float into = body.velocity.x * normal.x + body.velocity.y * normal.y;
+            if (into < 0)
+            {
+                body.velocity -= normal * into;
+            }
+            return true;
         }
 
         static bool Touching(Collider2D a, Collider2D b)
@@ -199,7 +247,7 @@ namespace UnityEngine
             return Math.Abs(ca.x - cb.x) <= ea.x + eb.x + ContactGap && Math.Abs(ca.y - cb.y) <= ea.y + eb.y + ContactGap;
         }
 
-        static void UpdateContacts(List<Collider2D> colliders)
+        static void UpdateContacts(List<Collider2D> colliders, List<(Collider2D, Collider2D)> pushed)
         {
             var touching = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
@@ -208,7 +256,7 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     Rigidbody2D ba = a.attachedRigidbody, bb = b.attachedRigidbody;
-                    if ((ba != null || bb != null) && ba != bb && Touching(a, b))
+                    if ((ba != null || bb != null) && ba != bb && (Touching(a, b) || pushed.Contains((a, b)) || pushed.Contains((b, a))))
                     {
                         touching.Add((a, b));
                     }
@@ -263,7 +311,7 @@ namespace UnityEngine
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
-            float length = (float)Math.Sqrt(direction.x * direction.x + direction.y * direction.y);
+            float length = Length(direction);
             Vector2 step = direction * (1 / length);
             var best = new RaycastHit2D { distance = float.MaxValue };
             foreach (Collider2D c in LiveColliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
