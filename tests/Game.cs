@@ -34,6 +34,13 @@ public static class Game
         Host.Step();
     }
 
+    // Waits out the loading screen and checks the scene it loaded.
+    public static void AssertLoaded(string scene)
+    {
+        Host.Run(1.1f);
+        Assert.Equal(scene, Host.SceneName);
+    }
+
     public static int Count(string line) => Host.Lines.Count(l => l == line);
 
     public static T Get<T>() where T : Object => Object.FindObjectOfType<T>();

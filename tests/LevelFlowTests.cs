@@ -187,8 +187,7 @@ public class LevelFlowTests
 
         Game.Click("Next");
         Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
-        Host.Run(1.1f);
-        Assert.Equal("level2", Host.SceneName);
+        Game.AssertLoaded("level2");
     }
 
     [Fact]
@@ -202,8 +201,7 @@ public class LevelFlowTests
         Host.Run(1);
         Game.Click("Replay");
         Assert.Equal(3, PlayerPrefs.GetInt("Bullet"));
-        Host.Run(1.1f);
-        Assert.Equal("level1", Host.SceneName);
+        Game.AssertLoaded("level1");
     }
 
     [Fact]
@@ -214,8 +212,7 @@ public class LevelFlowTests
         Host.Run(1);
         Game.Click("Next");
         Assert.Equal(-1, PlayerPrefs.GetInt("CurrentLevel"));
-        Host.Run(1.1f);
-        Assert.Equal("LevelBoss1", Host.SceneName);
+        Game.AssertLoaded("LevelBoss1");
     }
 
     [Fact]
@@ -225,8 +222,7 @@ public class LevelFlowTests
         Controller.WinGame();
         Host.Run(1);
         Game.Click("Map");
-        Host.Run(1.1f);
-        Assert.Equal("LevelManager", Host.SceneName);
+        Game.AssertLoaded("LevelManager");
         Assert.True(Game.Shown("Level2 unlocked"));
     }
 
@@ -258,13 +254,11 @@ public class LevelFlowTests
         Assert.True(Player.Position.x > x + 3);
         Game.Click("Pause");
         Game.Click("Replay");
-        Host.Run(1.1f);
-        Assert.Equal("level1", Host.SceneName);
+        Game.AssertLoaded("level1");
         Host.Run(0.5f);
         Game.Click("Pause");
         Game.Click("Map");
-        Host.Run(1.1f);
-        Assert.Equal("LevelManager", Host.SceneName);
+        Game.AssertLoaded("LevelManager");
     }
 
     [Fact]

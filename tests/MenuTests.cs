@@ -46,8 +46,7 @@ public class MenuTests
         Game.Click("Level1");
         Game.Click("Play");
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
-        Host.Run(1.1f);
-        Assert.Equal("Level1", Host.SceneName);
+        Game.AssertLoaded("Level1");
     }
 
     [Fact]
@@ -55,8 +54,7 @@ public class MenuTests
     {
         Game.Start("LevelManager");
         Game.Click("Home");
-        Host.Run(1.1f);
-        Assert.Equal("Home", Host.SceneName);
+        Game.AssertLoaded("Home");
     }
 
     [Fact]
@@ -74,8 +72,7 @@ public class MenuTests
         Assert.Equal("Boss2 locked", Game.Find("BoxPrice").GetComponent<UnityEngine.UI.Image>().sprite.name);
         Game.Click("Play");
         Assert.Equal(-2, PlayerPrefs.GetInt("CurrentLevel"));
-        Host.Run(1.1f);
-        Assert.Equal("LevelBoss2", Host.SceneName);
+        Game.AssertLoaded("LevelBoss2");
 
         // The play menu shows the open box only for a boss that has been beaten.
         Game.Start("LevelManager", ("Level15", 1), ("StarLevel15", 2), ("Boss1", 1), ("Level45", 1), ("StarLevel45", 3));

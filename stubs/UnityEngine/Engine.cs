@@ -239,9 +239,8 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var op = new AsyncOperation { sceneName = sceneName };
-            if (Host.SceneBuilder(sceneName) == null)
+            if (Host.Builder(sceneName) == null)
             {
-                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
                 return op;
             }
             op.progress = 0.9f;

@@ -68,12 +68,22 @@ namespace UnityEngine
             Lines.Clear();
         }
 
-        public static bool LoadScene(string name)
+        // The builder of the scene, or null after logging Unity's error for a scene not in the build.
+        internal static Action Builder(string name)
         {
             Action build = SceneBuilder(name);
             if (build == null)
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+            }
+            return build;
+        }
+
+        public static bool LoadScene(string name)
+        {
+            Action build = Builder(name);
+            if (build == null)
+            {
                 return false;
             }
             foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.keepOnLoad).ToList())
@@ -332,7 +342,7 @@ namespace UnityEngine
         // Instantiate: copies the object with its children; references inside the copy point into it.
         internal static T Clone<T>(T original) where T : Object
         {
-            GameObject source = original is GameObject g ? g : ((Component)(Object)original).gameObject;
+            GameObject source = original.Owner;
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, null, map);
             copy.name = source.name + "(Clone)";

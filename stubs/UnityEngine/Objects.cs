@@ -15,6 +15,9 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
+        // The GameObject that this object is, or that this component is on.
+        internal GameObject Owner => this as GameObject ?? ((Component)this).gameObject;
+
         public static bool operator ==(Object a, Object b)
         {
             bool aNull = a is null || a.destroyed;
@@ -41,7 +44,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T clone = Host.Clone(original);
-            Transform t = clone is GameObject go ? go.transform : ((Component)(Object)clone).transform;
+            Transform t = clone.Owner.transform;
             t.position = position;
             t.rotation = rotation;
             return clone;
@@ -54,8 +57,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target is GameObject g ? g : ((Component)target).gameObject;
-            go.transform.root.gameObject.keepOnLoad = true;
+            target.Owner.transform.root.gameObject.keepOnLoad = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object

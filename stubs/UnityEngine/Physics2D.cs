@@ -55,7 +55,7 @@ namespace UnityEngine
         internal abstract Vector2 ClosestPoint(Vector2 point);
 
         // Distance from the point to the shape, 0 inside.
-        internal float Distance(Vector2 point) => Physics2D.Length(point - ClosestPoint(point));
+        internal float Distance(Vector2 point) => ((Vector3)(point - ClosestPoint(point))).magnitude;
 
         internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
     }
@@ -84,7 +84,7 @@ namespace UnityEngine
         internal override Vector2 ClosestPoint(Vector2 point)
         {
             Vector2 d = point - Center;
-            float length = Physics2D.Length(d);
+            float length = ((Vector3)d).magnitude;
             return length <= WorldRadius ? point : Center + d * (WorldRadius / length);
         }
     }
@@ -162,14 +162,12 @@ namespace UnityEngine
                 }
                 if (resting)
                 {
-                    float slow = Friction * Length(gravity) * body.gravityScale * dt;
+                    float slow = Friction * ((Vector3)gravity).magnitude * body.gravityScale * dt;
                     body.velocity.x = Math.Sign(body.velocity.x) * Math.Max(Math.Abs(body.velocity.x) - slow, 0);
                 }
             }
             UpdateContacts(colliders, pushed);
         }
-
-        internal static float Length(Vector2 v) => (float)Math.Sqrt(v.x * v.x + v.y * v.y);
 
         // The shortest move of own out of other: from the nearest point of the other shape when a
         // circle is involved and its centre lies outside, else along the shallower axis of the boxes,
@@ -181,7 +179,7 @@ namespace UnityEngine
             {
                 Collider2D shape = circle == own ? other : own;
                 Vector2 d = circle.Center - shape.ClosestPoint(circle.Center);
-                float length = Length(d);
+                float length = ((Vector3)d).magnitude;
                 if (length >= circle.WorldRadius)
                 {
                     return Vector2.zero;
@@ -224,7 +222,7 @@ namespace UnityEngine
                 return false;
             }
             body.transform.position += (Vector3)push;
-            Vector2 normal = push * (1 / Length(push));
+            Vector2 normal = push * (1 / ((Vector3)push).magnitude);
             float into = body.velocity.x * normal.x + body.velocity.y * normal.y;
             if (into < 0)
             {
@@ -311,7 +309,7 @@ namespace UnityEngine
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
-            float length = Length(direction);
+            float length = ((Vector3)direction).magnitude;
             Vector2 step = direction * (1 / length);
             var best = new RaycastHit2D { distance = float.MaxValue };
             foreach (Collider2D c in LiveColliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
