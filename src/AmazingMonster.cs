@@ -5,6 +5,7 @@ public class AmazingMonster : MonoBehaviour
 {
     PlayerController player;
     float speed = 0.25f;
+    bool isDie;
 
     // Use this for initialization
     void Start()
@@ -20,7 +21,7 @@ public class AmazingMonster : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !this.isDie)
         {
             if (this.player.IsUnDying)
             {
@@ -36,6 +37,7 @@ public class AmazingMonster : MonoBehaviour
     void Die()
     {
         this.speed = 0f;
+        this.isDie = true;
         AudioController.Instance.PlayerKillBoss();
         if (!this.gameObject.GetComponent<Rigidbody2D>())
         {

@@ -13,6 +13,7 @@ public class BallMonsterController : MonoBehaviour
     PlayerController player;
 
     BoxCollider2D myCollider;
+    bool isDie;
     // Use this for initialization
     void Start()
     {
@@ -42,12 +43,12 @@ public class BallMonsterController : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !this.isDie)
         {
             this.player.Bleed(1);
         }
 
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !this.isDie)
         {//nếu bị đạn của nhân vật đập vào
             other.gameObject.SetActive(false);
             this.Die();
@@ -58,6 +59,7 @@ public class BallMonsterController : MonoBehaviour
     public void Die()
     {
         this.minY = float.MinValue;
+        this.isDie = true;
         AudioController.Instance.PlayerKillBoss();
         if (!this.gameObject.GetComponent<Rigidbody2D>())
         {

@@ -74,7 +74,7 @@ public class BatMonsterController : MonoBehaviour
     void OnCollisionEnter2D(Collision2D other)
     {
 
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !isDie)
         {
             
             if (playerControl.IsUnDying)
@@ -87,7 +87,7 @@ public class BatMonsterController : MonoBehaviour
                
                 other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
                 int directionBleed;
-                if (transform.rotation.y != -1.0f)
+                if (Mathf.Abs(transform.rotation.y) < 0.5f)
                 {
                     directionBleed = -1;
                 }
@@ -100,7 +100,7 @@ public class BatMonsterController : MonoBehaviour
 
             }
         }
-        if (other.gameObject.CompareTag("Huc"))
+        if (other.gameObject.CompareTag("Huc") && !isDie)
         {
             
             {
@@ -112,13 +112,13 @@ public class BatMonsterController : MonoBehaviour
     }
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             Die();
             GameController.Instance.BulletGun(transform);
         }
-        if (other.gameObject.CompareTag("Huc"))
+        if (other.gameObject.CompareTag("Huc") && !isDie)
         {
             Die();
         }
@@ -136,7 +136,7 @@ public class BatMonsterController : MonoBehaviour
                     
                     other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
                     int directionBleed;
-                    if (transform.rotation.y != -1.0f)
+                    if (Mathf.Abs(transform.rotation.y) < 0.5f)
                     {
                         directionBleed = -1;
                     }

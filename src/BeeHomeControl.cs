@@ -57,14 +57,14 @@ public class BeeHomeControl : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Bullet") && !isInBoss)
+        if (other.gameObject.CompareTag("Bullet") && !isInBoss && !isDie)
         {
             isDie = true;
             other.gameObject.SetActive(false);
             Die();
             GameController.Instance.BulletGun(transform);
         }
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !isDie)
         {
             player.Bleed(1);
         }

@@ -49,13 +49,13 @@ public class BeeMonsterControl : MonoBehaviour
     }
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             Die();
             GameController.Instance.BulletGun(transform);
         }
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !isDie)
         {
             player.Bleed(1);
         }

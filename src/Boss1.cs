@@ -148,11 +148,11 @@ public class Boss1 : MonoBehaviour
     void OnCollisionEnter2D(Collision2D other)
     {
 
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !isDie)
         {
             other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             int directionBleed;
-            if (transform.rotation.y != -1.0f)
+            if (other.gameObject.transform.position.x < transform.position.x)
             {
                 directionBleed = -1;
             }
@@ -167,7 +167,7 @@ public class Boss1 : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             blood--;
@@ -179,11 +179,11 @@ public class Boss1 : MonoBehaviour
             GetComponent<Animator>().SetBool("isBleed", true);
             StartCoroutine(ChangeColor());
         }
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !isDie)
         {
             other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             int directionBleed;
-            if (transform.rotation.y != -1.0f)
+            if (other.gameObject.transform.position.x < transform.position.x)
             {
                 directionBleed = -1;
             }

@@ -26,7 +26,7 @@ public class Boss2 : MonoBehaviour
     }
     void OnCollisionEnter2D(Collision2D other)
     {
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !isDie)
         {
             other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             int directionBleed;
@@ -44,7 +44,7 @@ public class Boss2 : MonoBehaviour
     }
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             blood--;
@@ -55,7 +55,7 @@ public class Boss2 : MonoBehaviour
             GameController.Instance.BulletGun(transform);
             StartCoroutine(ChangeColor());
         }
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !isDie)
         {
             other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             int directionBleed;

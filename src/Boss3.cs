@@ -109,7 +109,7 @@ public class Boss3 : MonoBehaviour
     }
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             GameController.Instance.BulletGun(transform);
@@ -123,11 +123,11 @@ public class Boss3 : MonoBehaviour
                 StartCoroutine(ChangeColor());
             }
         }
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !isDie)
         {
             other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             int directionBleed;
-            if (transform.rotation.y != -1.0f)
+            if (Mathf.Abs(transform.rotation.y) < 0.5f)
             {
                 directionBleed = -1;
             }
@@ -149,7 +149,7 @@ public class Boss3 : MonoBehaviour
         {
             other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             int directionBleed;
-            if (transform.rotation.y != -1.0f)
+            if (Mathf.Abs(transform.rotation.y) < 0.5f)
             {
                 directionBleed = -1;
             }

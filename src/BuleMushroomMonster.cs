@@ -47,7 +47,7 @@ public class BuleMushroomMonster : MonoBehaviour
             {
                 other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
                 int hurtDirection;
-                if (transform.rotation.y != -1)
+                if (Mathf.Abs(transform.rotation.y) < 0.5f)
                     hurtDirection = -1;
                 else
                     hurtDirection = 1;
@@ -61,13 +61,13 @@ public class BuleMushroomMonster : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             Die();
             gameControl.BulletGun(transform);
         }
-        if (other.gameObject.CompareTag("Huc"))
+        if (other.gameObject.CompareTag("Huc") && !isDie)
         {
             Die();
         }
@@ -81,7 +81,7 @@ public class BuleMushroomMonster : MonoBehaviour
             {
                 other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
                 int hurtDirection;
-                if (transform.rotation.y != -1)
+                if (Mathf.Abs(transform.rotation.y) < 0.5f)
                     hurtDirection = -1;
                 else
                     hurtDirection = 1;

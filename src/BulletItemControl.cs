@@ -52,7 +52,7 @@ public class BulletItemControl : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Bleed"))
+        if (!this.isCollected && (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Bleed")))
         {
             AudioController.Instance.BulletCollected();
 
@@ -71,7 +71,7 @@ public class BulletItemControl : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D other)
     {
-        if (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Bleed"))
+        if (!this.isCollected && (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Bleed")))
         {
             AudioController.Instance.BulletCollected();
 

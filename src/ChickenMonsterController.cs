@@ -42,7 +42,7 @@ public class ChickenMonsterController : MonoBehaviour
             Die();
             playerControl.KillBoss();
         }
-        if (isRaycast && isMove)
+        if (isRaycast && isMove && !isDie)
         {
             StartCoroutine(FireCo());
         }
@@ -95,7 +95,7 @@ public class ChickenMonsterController : MonoBehaviour
             {
                 other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
                 int hurtDirection;
-                if (transform.rotation.y != -1)
+                if (Mathf.Abs(transform.rotation.y) < 0.5f)
                     hurtDirection = -1;
                 else
                     hurtDirection = 1;
@@ -109,13 +109,13 @@ public class ChickenMonsterController : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             Die();
             GameController.Instance.BulletGun(transform);
         }
-        if (other.gameObject.CompareTag("Huc"))
+        if (other.gameObject.CompareTag("Huc") && !isDie)
         {
             Die();
         }
@@ -129,7 +129,7 @@ public class ChickenMonsterController : MonoBehaviour
             {
                 other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
                 int hurtDirection;
-                if (transform.rotation.y != -1)
+                if (Mathf.Abs(transform.rotation.y) < 0.5f)
                     hurtDirection = -1;
                 else
                     hurtDirection = 1;

@@ -65,7 +65,7 @@ public class CoinItemController : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Bleed"))
+        if (!this.isCollected && (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Bleed")))
         {
             this.isMove = false;
             AudioController.Instance.CoinCollected();
@@ -86,7 +86,7 @@ public class CoinItemController : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D other)
     {
-        if (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Bleed"))
+        if (!this.isCollected && (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Bleed")))
         {
             this.isMove = false;
             AudioController.Instance.CoinCollected();

@@ -89,13 +89,13 @@ public class FrogMonsterController : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
 
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             Die();
             gameControl.BulletGun(transform);
         }
-        if (other.gameObject.CompareTag("Huc"))
+        if (other.gameObject.CompareTag("Huc") && !isDie)
         {
             Die();
         }
@@ -103,7 +103,7 @@ public class FrogMonsterController : MonoBehaviour
         {
             other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             int hurtDirection;
-            if (transform.rotation.y != -1)
+            if (transform.localScale.x > 0)
                 hurtDirection = -1;
             else
                 hurtDirection = 1;

@@ -14,7 +14,7 @@ public class GameController : MonoBehaviour
             if (instance == null)
             {
                 GameObject go = new GameObject("GameController");
-                go.AddComponent<GameController>();
+                instance = go.AddComponent<GameController>();
             }
             return instance;
         }

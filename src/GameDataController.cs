@@ -11,7 +11,7 @@ public class GameDataController : MonoBehaviour
             if (instance == null)
             {
                 GameObject go = new GameObject("Game Data");
-                go.AddComponent<GameDataController>();
+                instance = go.AddComponent<GameDataController>();
             }
             return instance;
         }

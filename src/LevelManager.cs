@@ -272,9 +272,11 @@ public class LevelManager : MonoBehaviour {
             playMenu.SetActive(true);
             levelName.text = "Boss";
             boxPrice.SetActive(true);
+            boxPrice.GetComponent<Image>().sprite = boxImage[0].GetComponent<Image>().sprite;
             // CancelLoadLevel hides both price boxes again.
             if (PlayerPrefs.GetInt("Boss1") == 1) {
                 boxPriceUnlock.SetActive(true);
+                boxPriceUnlock.GetComponent<Image>().sprite = boxImageUnlocked[0].GetComponent<Image>().sprite;
             }
             StartCoroutine(ScaleObject(playMenu));
             levelLoad = "Boss1";

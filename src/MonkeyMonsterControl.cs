@@ -32,7 +32,7 @@ public class MonkeyMonsterControl : MonoBehaviour
             direction = 1;
             transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
         }
-        if (isThrow)
+        if (isThrow && !isDie)
         {
             isThrow = false;
             StartCoroutine(ThrowBanana());
@@ -49,7 +49,7 @@ public class MonkeyMonsterControl : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if(other.gameObject.CompareTag("Bullet"))
+        if(other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             Die();

@@ -40,7 +40,7 @@ public class MudMonsterController : MonoBehaviour
             {
                 transform.localPosition = new Vector3(Mathf.Clamp(transform.localPosition.x, minX, maxX), Mathf.Clamp(transform.localPosition.y, minY, maxY),
                     transform.localPosition.z);
-                transform.Translate(Vector2.left * Time.deltaTime * 0.8f);
+                transform.Translate(Vector2.left * Time.deltaTime * speed);
 
                 if ((transform.localPosition.x >= maxX && transform.localPosition.y >= maxY) 
                     || (transform.localPosition.x >= maxX && transform.localPosition.y <= minY) 
@@ -55,7 +55,7 @@ public class MudMonsterController : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !isDie)
         {
             if(player.IsUnDying)
             {
@@ -66,7 +66,7 @@ public class MudMonsterController : MonoBehaviour
                 player.Bleed(1);
             }
         }
-        if(other.gameObject.CompareTag("Bullet"))
+        if(other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             GameController.Instance.BulletGun(transform);

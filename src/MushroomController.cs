@@ -91,7 +91,7 @@ public class MushroomController : MonoBehaviour
             {
                 other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
                 int hurtDirection;
-                if (transform.rotation.y != -1)
+                if (Mathf.Abs(transform.rotation.y) < 0.5f)
                     hurtDirection = -1;
                 else
                     hurtDirection = 1;
@@ -106,13 +106,13 @@ public class MushroomController : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             Die();
             gameControl.BulletGun(transform);
         }
-        if (other.gameObject.CompareTag("Huc"))
+        if (other.gameObject.CompareTag("Huc") && !isDie)
         {
             Die();
         }
@@ -126,7 +126,7 @@ public class MushroomController : MonoBehaviour
             {
                 other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
                 int hurtDirection;
-                if (transform.rotation.y != -1)
+                if (Mathf.Abs(transform.rotation.y) < 0.5f)
                     hurtDirection = -1;
                 else
                     hurtDirection = 1;

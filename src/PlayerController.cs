@@ -197,11 +197,11 @@ public class PlayerController : MonoBehaviour
         {
             isCling = false;
         }
-        if(isCling)
+        if(isCling && !isBoot)
         {
             jumpForce = 14;
         }
-        else
+        else if (!isBoot)
         {
             jumpForce = 13;
         }

@@ -96,7 +96,7 @@ public class RollEnemyControl : MonoBehaviour
     }
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             Die();
@@ -124,7 +124,7 @@ public class RollEnemyControl : MonoBehaviour
                 {
                     other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
                     int direction = 0;
-                    if (transform.rotation.y != -1)
+                    if (Mathf.Abs(transform.rotation.y) < 0.5f)
                     {
                         direction = -1;
                     }

@@ -52,7 +52,7 @@ public class SpiderMonsterController : MonoBehaviour
         if (!isDie && isMove)
             transform.Translate(new Vector2(0, 5 * Time.deltaTime * directionY));
 
-        if (transform.position.y >= maxY || transform.position.y <= minY)
+        if (isMove && (transform.position.y >= maxY || transform.position.y <= minY))
         {
             isMove = false;
             directionY = directionY * -1;
@@ -83,7 +83,7 @@ public class SpiderMonsterController : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             Die();

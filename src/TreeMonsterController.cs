@@ -35,7 +35,7 @@ public class TreeMonsterController : MonoBehaviour
         }
         
         
-        if (transform.position.y >= maxY || transform.position.y <= minY)
+        if (isMove && (transform.position.y >= maxY || transform.position.y <= minY))
         {
 
             directionY = directionY * -1;
@@ -50,7 +50,7 @@ public class TreeMonsterController : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag("Player"))
+        if (other.gameObject.CompareTag("Player") && !isDie)
         {
             if (player.IsUnDying)
             {
@@ -61,7 +61,7 @@ public class TreeMonsterController : MonoBehaviour
                 player.Bleed(1);
             }
         }
-        if (other.gameObject.CompareTag("Bullet"))
+        if (other.gameObject.CompareTag("Bullet") && !isDie)
         {
             other.gameObject.SetActive(false);
             GameController.Instance.BulletGun(transform);

@@ -17,17 +17,30 @@ public class BossTests
         {
             Player.Put(0, 0.5f);
             Player.Control.Fire();
-            Host.Run(0.6f);
+            for (int step = 0; step < 30 && PlayerPrefs.GetInt("Boss" + number) == 0; step++)
+            {
+                Host.Step();
+            }
         }
+        // Two more bullets and a touch meet the falling boss: it falls once and hurts no more.
+        int blood = Game.Get<GameController>().Blood;
+        Player.Put(Game.Find("Boss" + number).transform.position.x - 1.6f, 0.5f);
+        Player.Control.Fire();
+        Host.Run(0.1f);
+        Player.Control.Fire();
         Host.Run(1);
+        Assert.Equal(blood, Game.Get<GameController>().Blood);
     }
 
+    // Boss 1 and 3 pay 101 times 1 and 3 coins, boss 2 pays 301 times 1 (besides the level's coins
+    // the player picks up), and the win comes once.
     static void AssertRewarded(int number)
     {
         Assert.Equal(1, PlayerPrefs.GetInt("Boss" + number));
         Host.Run(7);
         Assert.Equal("COMPLETED", Game.Text("WinLevel"));
-        Assert.True(PlayerPrefs.GetInt("Coin") >= 100);
+        Assert.Equal((number == 2 ? 301 : 101 * number) + Game.Count("sound: coin"), PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(1, Game.Count("sound: win"));
         Assert.True(PlayerPrefs.GetInt("EnemyKilled") >= 1);
         Assert.True(Game.Shown("Replay") && Game.Shown("Map") && !Game.Shown("Next"));
     }
@@ -45,6 +58,11 @@ public class BossTests
         }
         Assert.Equal(6, minX, 0);
         Assert.Contains(Host.ActiveObjects, o => o.name.EndsWith("(Clone)") && o.name.Contains("Mushroom"));
+        // Touched from its right, the boss knocks the player right, away from it.
+        Player.Put(boss.position.x + 1.6f, 0.5f);
+        Host.Run(0.1f);
+        Assert.Equal(2, Game.Get<GameController>().Blood);
+        Assert.True(Player.Control.GetComponent<Rigidbody2D>().velocity.x > 0);
         ShootUntilBeaten(1);
         AssertRewarded(1);
     }

@@ -103,15 +103,6 @@ public class EnemyTests
         return go;
     }
 
-    // Fires from x - 3 towards the enemy.
-    static void Shoot(GameObject enemy)
-    {
-        Player.Put(enemy.transform.position.x - 3, 0.5f);
-        Host.Step();
-        Player.Control.Fire();
-        Host.Run(0.5f);
-    }
-
     static void AssertKilled(GameObject enemy, int kills = 1)
     {
         Assert.Equal(kills, PlayerPrefs.GetInt("EnemyKilled"));
@@ -139,10 +130,18 @@ public class EnemyTests
         StartLevel();
         GameObject enemy = Spawn(kind, 10, 1);
         Host.Step();
-        Shoot(enemy);
-        Assert.Contains("sound: enemy killed", Host.Lines);
-        Host.Run(1.6f);
-        Assert.False(enemy);
+        Player.Put(X(enemy) - 6, 0.5f);
+        Host.Step();
+        Player.Control.Fire();
+        Host.Run(0.1f);
+        Player.Control.Fire();
+        Host.Run(1.2f);
+        // The second bullet and the player meet a dying enemy: no second kill, no lost heart.
+        Assert.Equal(1, Game.Count("sound: enemy killed"));
+        Player.Put(X(enemy), Y(enemy));
+        Host.Run(0.1f);
+        Assert.Equal(3, Game.Get<GameController>().Blood);
+        AssertKilled(enemy);
     }
 
     [Theory]
@@ -317,6 +316,16 @@ public class EnemyTests
         Assert.InRange(Y(ramie.gameObject), 1.85f, 2.01f);
         Host.Run(1.5f);
         Assert.True(Y(ramie.gameObject) < 1.9f);
+        // The spider rests a second at each end, then heads for the other.
+        var rests = new System.Collections.Generic.List<float>();
+        for (int i = 0, still = 0; i < 500; i++)
+        {
+            float y = Y(spider);
+            Host.Step();
+            still = Y(spider) == y ? still + 1 : 0;
+            if (still == 45) { rests.Add(y); }
+        }
+        Assert.Equal(new[] { 1, 1.3f, 1, 1.3f }, rests.Select(y => MathF.Round(y, 1)).Take(4));
     }
 
     [Fact]
@@ -333,6 +342,14 @@ public class EnemyTests
         Host.Run(1);
         Assert.Equal(1, roll.transform.rotation.y, 3);
         Assert.True(X(roll) > -5);
+        // Turned, it rolls right into the player and knocks them right.
+        Player.Put(X(roll) + 1.5f, 0.5f);
+        for (int i = 0; i < 50 && Game.Get<GameController>().Blood == 3; i++)
+        {
+            Host.Step();
+        }
+        Assert.Equal(2, Game.Get<GameController>().Blood);
+        Assert.True(Player.Control.GetComponent<Rigidbody2D>().velocity.x > 0);
     }
 
     [Fact]

@@ -23,6 +23,9 @@ public class ItemTests
     public void CoinsBulletItemsAndStarsAreCountedAndStored()
     {
         StartLevel();
+        // A coin and the bullet item made solid by something else still count once each.
+        Game.Find("Coin").GetComponent<BoxCollider2D>().isTrigger = false;
+        Game.Find("BulletItem").GetComponent<BoxCollider2D>().isTrigger = false;
         Player.Hold("RightArrow", 0.8f);
         Assert.Equal(("3", 3), (Game.Text("Coins"), PlayerPrefs.GetInt("Coin")));
         Assert.Equal(3, Game.Count("sound: coin"));
@@ -55,6 +58,8 @@ public class ItemTests
         Player.Put(0, 0.5f);
         Player.Hold("RightArrow", 1);
         Assert.InRange(Player.Position.x, 6.6f, 7.4f);
+        Player.Press("UpArrow");
+        Assert.True(Player.VelocityY > 14); // boots jump at 15, not 13
         Host.Run(9);
         Assert.False(Player.Control.IsBoot);
 

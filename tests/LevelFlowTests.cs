@@ -36,7 +36,9 @@ public class LevelFlowTests
             if (hearts == 2)
             {
                 Assert.True(Player.Control.IsBleed);
-                Assert.True(Player.Control.GetComponent<Rigidbody2D>().velocity.x < 0);
+                // The mushroom has turned at 27 and heads right, so it knocks the player right.
+                Assert.Equal(1, mushroom.transform.rotation.y, 3);
+                Assert.True(Player.Control.GetComponent<Rigidbody2D>().velocity.x > 0);
                 Assert.Equal("Bleed", Player.Control.tag);
                 Player.Put(mushroom.transform.position.x - 1.5f, 0.5f);
                 Player.Control.MoveRightDown();

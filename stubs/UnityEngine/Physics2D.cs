@@ -262,7 +262,8 @@ namespace UnityEngine
             }
             foreach (Contact c in contacts.ToList())
             {
-                if (!c.a.Live || !c.b.Live || !touching.Contains((c.a, c.b)))
+                // A collider whose isTrigger changed meets its partners anew, as in Unity.
+                if (!c.a.Live || !c.b.Live || !touching.Contains((c.a, c.b)) || c.trigger != (c.a.isTrigger || c.b.isTrigger))
                 {
                     contacts.Remove(c);
                     Notify(c, "Exit");
