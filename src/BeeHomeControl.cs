@@ -50,7 +50,7 @@ public class BeeHomeControl : MonoBehaviour
     void BeeBorn()
     {
 
-        GameObject enemy = Instantiate(beeMonster) as GameObject;
+        GameObject enemy = Instantiate(beeMonster);
         enemy.transform.position = transform.position;
         enemy.transform.rotation = Quaternion.identity;
     }

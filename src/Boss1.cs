@@ -107,13 +107,13 @@ public class Boss1 : MonoBehaviour
             {
                 if (i == 0)
                 {
-                    GameObject enemy = Instantiate(enemy2) as GameObject;
+                    GameObject enemy = Instantiate(enemy2);
                     enemy.transform.position = listEnemys[i].transform.position;
                     enemy.GetComponent<Rigidbody2D>().gravityScale = 3;
                 }
                 else
                 {
-                    GameObject enemy = Instantiate(enemy1) as GameObject;
+                    GameObject enemy = Instantiate(enemy1);
                     enemy.transform.position = listEnemys[i].transform.position;
                     if (!enemy.GetComponent<Rigidbody2D>())
                     {
@@ -230,7 +230,7 @@ public class Boss1 : MonoBehaviour
         {
             coinItem.GetComponent<SpriteRenderer>().sortingLayerName = "Control";
             coinItem.GetComponent<SpriteRenderer>().sortingOrder = 5;
-            GameObject coin = Instantiate(coinItem, coinBox.transform.position, Quaternion.identity) as GameObject;
+            GameObject coin = Instantiate(coinItem, coinBox.transform.position, Quaternion.identity);
             coin.GetComponent<CoinItemController>().IsCollected = true;
         }
         if (i == 100)

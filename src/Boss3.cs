@@ -171,7 +171,7 @@ public class Boss3 : MonoBehaviour
         {
             coinItem.GetComponent<SpriteRenderer>().sortingLayerName = "Control";
             coinItem.GetComponent<SpriteRenderer>().sortingOrder = 5;
-            GameObject coin = Instantiate(coinItem, coinBox.transform.position, Quaternion.identity) as GameObject;
+            GameObject coin = Instantiate(coinItem, coinBox.transform.position, Quaternion.identity);
             coin.GetComponent<CoinItemController>().IsCollected = true;
         }
         if (i == 100)

@@ -22,13 +22,13 @@ public class BrickController : MonoBehaviour {
         // An object named "ChildQuestions" must exist. Otherwise Find returns null and the
         // parenting below throws.
         listChilds = GameObject.Find("ChildQuestions");
-        child1 = Instantiate(fragment1) as GameObject;
+        child1 = Instantiate(fragment1);
         child1.transform.parent = listChilds.transform;
-        child2 = Instantiate(fragment2) as GameObject;
+        child2 = Instantiate(fragment2);
         child2.transform.parent = listChilds.transform;
-        child3 = Instantiate(fragment3) as GameObject;
+        child3 = Instantiate(fragment3);
         child3.transform.parent = listChilds.transform;
-        child4 = Instantiate(fragment4) as GameObject;
+        child4 = Instantiate(fragment4);
         child4.transform.parent = listChilds.transform;
 
         // Fragments start at the brick's position and are launched only in DestroyBrick.

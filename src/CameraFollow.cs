@@ -26,7 +26,7 @@ public class CameraFollow : MonoBehaviour
     void Start()
     {
         // At aspect ratios of 1.4 or less (4:3 = 1.33), the X limits widen by 2 on each side.
-        if (((float)Screen.width / (float)Screen.height) <= 1.4f)
+        if (((float)Screen.width / Screen.height) <= 1.4f)
         {
             minX -= 2;
             maxX += 2;

@@ -14,7 +14,7 @@ public class ObjectPooler : MonoBehaviour {
         poolAmount = 5;
         listPools = new List<GameObject>();
         for (int i =0; i < poolAmount; i++) {
-            GameObject obj = Instantiate(poolObject) as GameObject;
+            GameObject obj = Instantiate(poolObject);
             obj.SetActive(false);
             listPools.Add(obj);
         }
@@ -31,7 +31,7 @@ public class ObjectPooler : MonoBehaviour {
             }
         }
         // When every instance is busy, a new one joins the pool.
-        GameObject do_it = (GameObject)GameObject.Instantiate(poolObject);
+        GameObject do_it = Instantiate(poolObject);
         do_it.SetActive(false);
         listPools.Add(do_it);
         return do_it;
