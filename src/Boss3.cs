@@ -14,7 +14,7 @@ public class Boss3 : MonoBehaviour
     bool isDie;
     Animator myAnimator;
     PlayerController player;
-    float timeChageState = 5.0f;
+    float timeChangeState = 5.0f;
     public GameObject coinBox;
     public GameObject coinItem;
     int blood = 10;
@@ -38,13 +38,13 @@ public class Boss3 : MonoBehaviour
         if (!isDie)
         {
 
-            if (timeChageState > 0 && isNormal)
+            if (timeChangeState > 0 && isNormal)
             {
-                timeChageState -= Time.deltaTime;
+                timeChangeState -= Time.deltaTime;
             }
             else
             {
-                timeChageState =Random.Range(7,11);
+                timeChangeState =Random.Range(7,11);
                 StartCoroutine(ChangeStateCo(isNormal));
             }
         }

@@ -4,7 +4,7 @@ using UnityEngine;
 public class BulletController : MonoBehaviour
 {
     PlayerController playerControl;
-    GameController gameCotrol;
+    GameController gameControl;
     float speed=10f;
     int direction;
     bool isStarted;
@@ -12,7 +12,7 @@ public class BulletController : MonoBehaviour
     void Start()
     {
         playerControl = FindObjectOfType<PlayerController>();
-        gameCotrol = FindObjectOfType<GameController>();
+        gameControl = FindObjectOfType<GameController>();
         // This reads the quaternion's y, not an Euler angle, so only an unrotated player gives 0
         // (right); any flip means left. Direction is fixed from then on.
         checkDirection(playerControl.gameObject.transform.rotation.y);
@@ -41,7 +41,7 @@ public class BulletController : MonoBehaviour
         {
             this.gameObject.SetActive(false);
             // The bullet is deactivated, not destroyed, and its transform is handed to BulletGun.
-            gameCotrol.BulletGun(transform);
+            gameControl.BulletGun(transform);
 
         }
 

@@ -5,7 +5,7 @@ public class CameraFollow : MonoBehaviour
 {
 
     private Vector2 velocity;
-    private float smoothtimeX;
+    private float smoothTimeX;
     private float smoothTimeY;
     public GameObject player;
     PlayerController playerControl;
@@ -39,7 +39,7 @@ public class CameraFollow : MonoBehaviour
         {
             minY = -0.63f;
         }
-        smoothtimeX = 0.05f;
+        smoothTimeX = 0.05f;
         smoothTimeY = 0.3f;
     }
     void Update()
@@ -84,7 +84,7 @@ public class CameraFollow : MonoBehaviour
     {
         if (!playerControl.IsDead)
         {
-            float posX = Mathf.SmoothDamp(transform.position.x, player.transform.position.x, ref velocity.x, smoothtimeX);
+            float posX = Mathf.SmoothDamp(transform.position.x, player.transform.position.x, ref velocity.x, smoothTimeX);
             // The target sits 0.9 above the player, and Y follows slower (0.3s) than X (0.05s).
             float posY = Mathf.SmoothDamp(transform.position.y, player.transform.position.y + 0.9f, ref velocity.y, smoothTimeY);
 

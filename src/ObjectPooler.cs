@@ -31,9 +31,9 @@ public class ObjectPooler : MonoBehaviour {
             }
         }
         // When every instance is busy, a new one joins the pool.
-        GameObject do_it = Instantiate(poolObject);
-        do_it.SetActive(false);
-        listPools.Add(do_it);
-        return do_it;
+        GameObject obj = Instantiate(poolObject);
+        obj.SetActive(false);
+        listPools.Add(obj);
+        return obj;
     }
 }

@@ -123,16 +123,16 @@ public class RollEnemyControl : MonoBehaviour
                 else
                 {
                     other.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
-                    int direction = 0;
+                    int hurtDirection = 0;
                     if (Mathf.Abs(transform.rotation.y) < 0.5f)
                     {
-                        direction = -1;
+                        hurtDirection = -1;
                     }
                     else
                     {
-                        direction = 1;
+                        hurtDirection = 1;
                     }
-                    player.Bleed(direction);
+                    player.Bleed(hurtDirection);
                 }
             }
         }
