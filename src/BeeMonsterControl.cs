@@ -24,8 +24,7 @@ public class BeeMonsterControl : MonoBehaviour
         if (!isDie)
         {
             incre += 0.00003f;
-            Vector3 newPostion = player.gameObject.transform.position;
-            transform.position = Vector3.Lerp(transform.position, newPostion, incre);
+            transform.position = Vector3.Lerp(transform.position, player.gameObject.transform.position, incre);
 
 
             if (transform.position.x > player.transform.position.x)

@@ -43,8 +43,7 @@ public class BridgeControl : MonoBehaviour {
         // becomes the new end.
         if(transform.position == endPoint) {
             increment = 0;
-            Vector3 temp = startPoint;
-            endPoint = temp;
+            endPoint = startPoint;
             startPoint = transform.position;
         }
 

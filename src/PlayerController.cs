@@ -124,7 +124,7 @@ public class PlayerController : MonoBehaviour
             transform.rotation = Quaternion.identity;
         }
 
-        if (Input.GetKeyDown(KeyCode.UpArrow) && !isDead && !isDead)
+        if (Input.GetKeyDown(KeyCode.UpArrow) && !isDead)
         {
             AudioController.Instance.PlayerJump();
             isActive = true;
