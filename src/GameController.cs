@@ -78,7 +78,7 @@ public class GameController : MonoBehaviour
 
         player = FindObjectOfType<PlayerController>();
 
-        AudioController.Instance.MusicPlay(1);
+        AudioController.Instance.MusicPlay((int) AudioController.Musics.Normal);
 
         currentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
 
@@ -273,7 +273,6 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetInt("Bullet", 3);
         CheckAds();
         AudioController.Instance.ButtonClick();
-        Time.timeScale = 1;
         if (currentLevel > 0)
         {
 
