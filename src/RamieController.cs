@@ -6,12 +6,12 @@ public class RamieController : MonoBehaviour
     private float speed = 0.5f; // tốc đọ di chuyển
     public float minY;
     public float maxY;
-    private float tmp;
+    private float startMinY;
     private bool isDelay;
     // Use this for initialization
     void Start()
     {
-        this.tmp = this.minY;
+        this.startMinY = this.minY;
     }
 
     // Update is called once per frame
@@ -43,6 +43,6 @@ public class RamieController : MonoBehaviour
     {
         this.speed = 0.5f;
         this.isDelay = false;
-        this.minY = this.tmp;
+        this.minY = this.startMinY;
     }
 }
